@@ -1,0 +1,7 @@
+namespace TsmRTE {
+    /// <summary>
+    /// Marker class for protocol classes with no added behaviour.
+    /// </summary>
+    public class TsmProtocolClass: TsmClass {
+    }
+}
