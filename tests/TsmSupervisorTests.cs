@@ -1,4 +1,3 @@
-using System.IO;
 using TsmRTE;
 using Xunit;
 
