@@ -21,6 +21,7 @@ namespace Door.Tests
             Assert.Equal("C,Open,1,2,C", sSeq.Split('\n').First(s => s.StartsWith("C,")));
             Assert.Contains("\nC,CbOpened,2,1,I,1\n", sSeq);
             Assert.Contains("Number of unvisited states     : 0\n", sLog);
+            Assert.Contains("Number of unvisited transitions: 0\n", sLog);
             Assert.Contains("Number of rendez-vous errors   : 0\n", sLog);
             Assert.Contains("Number of deadlocks: 0\n", sLog);
             Assert.DoesNotContain("Number of queue overflows      : 0\n", sLog);
