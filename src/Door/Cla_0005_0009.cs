@@ -31,7 +31,7 @@ namespace Door {
    string sMessage;
    switch ( sPortName ){ 
     case "Port" :
-    return (TsmInterfacePort) TsmPI__Port;
+    return TsmPI__Port;
    }
    // Any name other than "Port" throws, so a wiring error shows up at connect time and not as a
    // silent null later.
@@ -63,7 +63,7 @@ namespace Door {
   // SnapCall and SnapState hold only for this one trigger and are cleared afterwards, so later
   // code never sees a stale snapshot.
   SnapCall = oTrigger.Snap ();
-  TsmHandler oHandler = new TsmHandler ( (TsmClass) this, oTrigger );
+  TsmHandler oHandler = new TsmHandler ( this, oTrigger );
   oFsm_0009_0011.ExecuteTriggerFsm ( oHandler );
   SnapCall = "" ; SnapState = null ;
  }
@@ -131,7 +131,7 @@ TsmPI__Port.PortId = 10;
    mPCMessager.IntQueue = (TsmIntQueue) oObject;
   }
   public override void TsmPrepare ( Object oObject ){
-   TsmHandler oHandler = new TsmHandler ( (TsmClass) this );
+   TsmHandler oHandler = new TsmHandler ( this );
    oHandler.Action = TsmHandlerAction.ENTER;
     oFsm_0009_0011.ExecuteHandler( oHandler );
   }
