@@ -14,7 +14,7 @@ public class Cho_0012_0014 : TsmPseudo
     TsmParent = oParent;
     
     mNrTransitions = 2;
-    mTransitions = new TsmTransition[2];
+    mTransitions = new TsmTransition[mNrTransitions];
     mTransitions[0] = new TsmTransition(28,"( ClientCheckPsm >> ChoiceState ) => ( ClientCheckPsm >> Opened )");
     mTransitions[1] = new TsmTransition(29,"( ClientCheckPsm >> ChoiceState ) => ( ClientCheckPsm >> Opening )");
   }

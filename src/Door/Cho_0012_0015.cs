@@ -14,7 +14,7 @@ public class Cho_0012_0015 : TsmPseudo
     TsmParent = oParent;
     
     mNrTransitions = 2;
-    mTransitions = new TsmTransition[2];
+    mTransitions = new TsmTransition[mNrTransitions];
     mTransitions[0] = new TsmTransition(31,"( ClientCheckPsm >> ChoiceState ) => ( ClientCheckPsm >> Closed )");
     mTransitions[1] = new TsmTransition(32,"( ClientCheckPsm >> ChoiceState ) => ( ClientCheckPsm >> Closing )");
   }

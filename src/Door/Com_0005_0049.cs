@@ -18,7 +18,7 @@ namespace Door {
             this.InsServer = new Cla_0005_0033(this, "InsServer");
             this.InsServer.IsMock = true;
             this.mNrClasses = 2;
-            this.mClasses = new TsmRTE.TsmClass[2];
+            this.mClasses = new TsmRTE.TsmClass[this.mNrClasses];
             this.mClasses[0] = this.InsClient;
             this.mClasses[1] = this.InsServer;
         }

@@ -14,7 +14,7 @@ public class Ini_0012_0013 : TsmPseudo
     TsmParent = oParent;
     
     mNrTransitions = 1;
-    mTransitions = new TsmTransition[1];
+    mTransitions = new TsmTransition[mNrTransitions];
     mTransitions[0] = new TsmTransition(20,"( ClientCheckPsm >> InitialState ) => ( ClientCheckPsm >> Closed )");
   }
   

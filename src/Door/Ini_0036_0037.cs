@@ -12,7 +12,7 @@ namespace Door {
    TsmName = "InitialState" ; TsmParent = oParent;
 
     mNrTransitions = 1;
-    mTransitions = new TsmTransition[ 1 ];
+    mTransitions = new TsmTransition[ mNrTransitions ];
 
     mTransitions[0] = new TsmTransition ( 42, "( ServerCheckPsm >> InitialState ) => ( ServerCheckPsm >> Closed )");
   }

@@ -14,7 +14,7 @@ public class Lea_0012_0016 : TsmLeaf
     TsmParent = oParent;
     
     mNrTransitions = 1;
-    mTransitions = new TsmTransition[1];
+    mTransitions = new TsmTransition[mNrTransitions];
     mTransitions[0] = new TsmTransition(21,"( ClientCheckPsm >> Closed ) => ( ClientCheckPsm >> Opening )");
   }
   

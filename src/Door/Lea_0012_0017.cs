@@ -14,7 +14,7 @@ public class Lea_0012_0017 : TsmLeaf
     TsmParent = oParent;
     
     mNrTransitions = 3;
-    mTransitions = new TsmTransition[3];
+    mTransitions = new TsmTransition[mNrTransitions];
     mTransitions[0] = new TsmTransition(23,"( ClientCheckPsm >> Opening ) => ( ClientCheckPsm >> Closing )");
     mTransitions[1] = new TsmTransition(27,"( ClientCheckPsm >> Opening ) => ( ClientCheckPsm >> ChoiceState ) : CbOpened");
     mTransitions[2] = new TsmTransition(26,"( ClientCheckPsm >> Opening ) => ( ClientCheckPsm >> Opening ) : CbClosed");

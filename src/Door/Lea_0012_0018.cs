@@ -14,7 +14,7 @@ public class Lea_0012_0018 : TsmLeaf
     TsmParent = oParent;
     
     mNrTransitions = 1;
-    mTransitions = new TsmTransition[1];
+    mTransitions = new TsmTransition[mNrTransitions];
     mTransitions[0] = new TsmTransition(22,"( ClientCheckPsm >> Opened ) => ( ClientCheckPsm >> Closing )");
   }
   

@@ -28,7 +28,7 @@ namespace Door {
             // The state count and array must stay in step with the fields above; index 0 is the
             // initial state.
             this.mNrStates = 5;
-            this.mStates = new TsmRTE.TsmState[5];
+            this.mStates = new TsmRTE.TsmState[this.mNrStates];
             this.mStates[0] = this.oIni_0036_0037;
             this.mStates[1] = this.oLea_0036_0038;
             this.mStates[2] = this.oLea_0036_0039;

@@ -12,7 +12,7 @@ namespace Door {
             this.TsmName = "Xmi";
             this.TsmParent = oParent;
             this.mNrComponents = 1;
-            this.mComponents = new TsmRTE.TsmComponent[1];
+            this.mComponents = new TsmRTE.TsmComponent[this.mNrComponents];
             // Created with a null parent, so this component sits at the top of its own tree.
             this.DoorCheckProtocol = new Com_0005_0049(null, "DoorCheckProtocol");
             this.mComponents[0] = this.DoorCheckProtocol;
