@@ -87,27 +87,27 @@ namespace Door {
         public void Function_1010(TsmRTE.TsmHandler oHandler) {
             // The cast assumes the transition is fired only by an Open trigger; a Close trigger
             // here would throw.
-            TsmTrigger_IDoor___Open p_1010 = ((TsmTrigger_IDoor___Open)(oHandler.Trigger));
-            int requestId = p_1010.requestId;
+            TsmTrigger_IDoor___Open pOpen = ((TsmTrigger_IDoor___Open)(oHandler.Trigger));
+            int requestId = pOpen.requestId;
             this.responseId = requestId;
         }
 
         public void Function_1011(TsmRTE.TsmHandler oHandler) {
-            TsmTrigger_IDoor___Open p_1011 = ((TsmTrigger_IDoor___Open)(oHandler.Trigger));
-            int requestId = p_1011.requestId;
+            TsmTrigger_IDoor___Open pOpen = ((TsmTrigger_IDoor___Open)(oHandler.Trigger));
+            int requestId = pOpen.requestId;
             this.responseId = requestId;
         }
 
         public void Function_1012(TsmRTE.TsmHandler oHandler) {
             // The cast assumes a Close trigger, matching the close transitions.
-            TsmTrigger_IDoor___Close p_1012 = ((TsmTrigger_IDoor___Close)(oHandler.Trigger));
-            int requestId = p_1012.requestId;
+            TsmTrigger_IDoor___Close pClose = ((TsmTrigger_IDoor___Close)(oHandler.Trigger));
+            int requestId = pClose.requestId;
             this.responseId = requestId;
         }
 
         public void Function_1013(TsmRTE.TsmHandler oHandler) {
-            TsmTrigger_IDoor___Close p_1013 = ((TsmTrigger_IDoor___Close)(oHandler.Trigger));
-            int requestId = p_1013.requestId;
+            TsmTrigger_IDoor___Close pClose = ((TsmTrigger_IDoor___Close)(oHandler.Trigger));
+            int requestId = pClose.requestId;
             this.responseId = requestId;
         }
 

@@ -134,7 +134,7 @@ namespace Door {
         /// needs a case here. This method always returns false.
         /// </summary>
         public override bool ExecuteTransition(TsmRTE.TsmHandler oHandler) {
-            bool bEnterRegion = false;
+            bool bLeft = false;
             switch (oHandler.Index) {
                 case 42:
                     this.Tra_0036_0042(oHandler);
@@ -161,7 +161,7 @@ namespace Door {
                     throw new TsmRTE.TsmException(("Unknown Index " 
                                     + oHandler.Index));
             }
-            return bEnterRegion;
+            return bLeft;
         }
     }
 }

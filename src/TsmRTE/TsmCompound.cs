@@ -16,8 +16,8 @@ namespace TsmRTE {
         }
 
         public override void ExecuteTrigger(TsmHandler oHandler) {
-            TsmProspect iProspect = GetProspect(oHandler.Trigger.PortId, oHandler.Trigger.Command);
-            oHandler.Prospect |= iProspect;
+            TsmProspect eProspect = GetProspect(oHandler.Trigger.PortId, oHandler.Trigger.Command);
+            oHandler.Prospect |= eProspect;
 
             ExecuteTriggerRegions(oHandler);
             // The compound's own transitions only run when no region took the trigger, so inner

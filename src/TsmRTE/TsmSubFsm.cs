@@ -9,8 +9,8 @@ namespace TsmRTE {
         protected TsmFsm oFsm;
 
         public override void ExecuteTrigger(TsmHandler oHandler) {
-            TsmProspect iProspect = GetProspect(oHandler.Trigger.PortId, oHandler.Trigger.Command);
-            oHandler.Prospect |= iProspect;
+            TsmProspect eProspect = GetProspect(oHandler.Trigger.PortId, oHandler.Trigger.Command);
+            oHandler.Prospect |= eProspect;
 
             oFsm.ExecuteTrigger(oHandler);
             oFsm.ExecuteHandler(oHandler);
