@@ -141,7 +141,7 @@ namespace Door.Tests
     }
 
     /// <summary>
-    /// The supervisor's jobs as a model's author starts them, each run in its own AppDomain.
+    /// The supervisor's runs as a model's author starts them, each in its own AppDomain.
     /// </summary>
     public class TsmSupervisorTests
     {
